@@ -1,5 +1,7 @@
+using System;
 using System.Collections.Generic;
 using System.ServiceModel;
+using System.Threading;
 using NORTATRO.PELDEZA.Model.View;
 
 namespace NORTATRO.PELDEZA.Model.PELDEZAService
@@ -47,20 +49,31 @@ namespace NORTATRO.PELDEZA.Model.PELDEZAService
     /// </summary>
     public class PELDEZAServiceClient : ClientBase<IPELDEZAService>, IPELDEZAService
     {
-        public List<V_Employee_Department> GetDepListByEmployeeId(Param param) { return Channel.GetDepListByEmployeeId(param); }
-        public List<Room> GetRoomListByDepartmentId(Param param) { return Channel.GetRoomListByDepartmentId(param); }
-        public List<Employee> GetEmployeeListByEmployeeId(Employee model) { return Channel.GetEmployeeListByEmployeeId(model); }
-        public List<Employee> GetEmployeeList() { return Channel.GetEmployeeList(); }
-        public Room GetByCallRoomId(Room model) { return Channel.GetByCallRoomId(model); }
-        public List<Room> GetRoomIDByHisRoomNo(Room model) { return Channel.GetRoomIDByHisRoomNo(model); }
-        public List<Room> GetHisRoomNo(Room model) { return Channel.GetHisRoomNo(model); }
-        public Room GetByRoomId(Param param) { return Channel.GetByRoomId(param); }
-        public List<TreatmentResource> GetCallTreatmentResource() { return Channel.GetCallTreatmentResource(); }
-        public List<TreatmentResource> GetDepartmentIDByShiftNo(TreatmentResource model) { return Channel.GetDepartmentIDByShiftNo(model); }
-        public List<TreatmentResource> GetDoctorIDByShiftNo(TreatmentResource model) { return Channel.GetDoctorIDByShiftNo(model); }
-        public TReslut<EntranceReflection> Login(Param param) { return Channel.Login(param); }
-        public void UpdateClient(Param param) { Channel.UpdateClient(param); }
-        public string GetStrConfig(string code, string departmentId) { return Channel.GetStrConfig(code, departmentId); }
-        public List<Shift> GetShiftNo() { return Channel.GetShiftNo(); }
+        /// <summary>
+        /// 在无同步上下文中调用：Mono 的 HTTP 请求可能把内部回调投递到正在等待该请求的界面线程
+        /// </summary>
+        private static T Call<T>(Func<T> call)
+        {
+            SynchronizationContext context = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(null);
+            try { return call(); }
+            finally { SynchronizationContext.SetSynchronizationContext(context); }
+        }
+
+        public List<V_Employee_Department> GetDepListByEmployeeId(Param param) { return Call(() => Channel.GetDepListByEmployeeId(param)); }
+        public List<Room> GetRoomListByDepartmentId(Param param) { return Call(() => Channel.GetRoomListByDepartmentId(param)); }
+        public List<Employee> GetEmployeeListByEmployeeId(Employee model) { return Call(() => Channel.GetEmployeeListByEmployeeId(model)); }
+        public List<Employee> GetEmployeeList() { return Call(() => Channel.GetEmployeeList()); }
+        public Room GetByCallRoomId(Room model) { return Call(() => Channel.GetByCallRoomId(model)); }
+        public List<Room> GetRoomIDByHisRoomNo(Room model) { return Call(() => Channel.GetRoomIDByHisRoomNo(model)); }
+        public List<Room> GetHisRoomNo(Room model) { return Call(() => Channel.GetHisRoomNo(model)); }
+        public Room GetByRoomId(Param param) { return Call(() => Channel.GetByRoomId(param)); }
+        public List<TreatmentResource> GetCallTreatmentResource() { return Call(() => Channel.GetCallTreatmentResource()); }
+        public List<TreatmentResource> GetDepartmentIDByShiftNo(TreatmentResource model) { return Call(() => Channel.GetDepartmentIDByShiftNo(model)); }
+        public List<TreatmentResource> GetDoctorIDByShiftNo(TreatmentResource model) { return Call(() => Channel.GetDoctorIDByShiftNo(model)); }
+        public TReslut<EntranceReflection> Login(Param param) { return Call(() => Channel.Login(param)); }
+        public void UpdateClient(Param param) { Call(() => { Channel.UpdateClient(param); return true; }); }
+        public string GetStrConfig(string code, string departmentId) { return Call(() => Channel.GetStrConfig(code, departmentId)); }
+        public List<Shift> GetShiftNo() { return Call(() => Channel.GetShiftNo()); }
     }
 }

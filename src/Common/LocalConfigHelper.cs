@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using System.Xml;
 
 namespace NORTATRO.PELDEZA.Client.Common
@@ -8,7 +9,7 @@ namespace NORTATRO.PELDEZA.Client.Common
     /// </summary>
     public static class LocalConfigHelper
     {
-        private static readonly string filePath = AppDomain.CurrentDomain.BaseDirectory + "XmlConfig\\system.config";
+        private static readonly string filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "XmlConfig\\system.config");
 
         /// <summary>
         /// 读取配置值

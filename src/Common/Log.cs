@@ -13,7 +13,7 @@ namespace NORTATRO.PELDEZA.Client.Common
         /// </summary>
         public static void Debug(string text)
         {
-            File.AppendAllText(AppDomain.CurrentDomain.BaseDirectory + "Debug.log", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ") + text + Environment.NewLine);
+            File.AppendAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Debug.log"), DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss ") + text + Environment.NewLine);
         }
     }
 }

@@ -58,7 +58,7 @@ namespace DevComponents.DotNetBar.Controls
         protected override void OnDrawItem(DrawItemEventArgs e)
         {
             e.DrawBackground();
-            string text = e.Index >= 0 ? GetItemText(Items[e.Index]) : WatermarkEnabled ? WatermarkText : null;
+            string text = e.Index >= 0 ? GetItemText(Items[e.Index]) : WatermarkEnabled ? WatermarkText : "";
             TextRenderer.DrawText(e.Graphics, text, Font, e.Bounds, e.Index >= 0 ? e.ForeColor : SystemColors.GrayText, TextFormatFlags.VerticalCenter);
             base.OnDrawItem(e);
         }

@@ -14,7 +14,7 @@ using NORTATRO.PELDEZA.Model.View;
 
 namespace PELDEZAService
 {
-    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, UseSynchronizationContext = false)]
     public class PELDEZAService : IPELDEZAService
     {
         /// <summary>数据文件的内容</summary>
