@@ -57,6 +57,12 @@ namespace NORTATRO.PELDEZA.Client.Login
                 }
             }
 
+            //同步医生上班
+            if (parameter.Length > 0 && parameter[0] == "synchronization")
+            {
+                Application.Run(new frmSynchronization());
+                return;
+            }
             Application.Run(new Client.Login.frmLogin(parameter));
         }
         /// <summary>
