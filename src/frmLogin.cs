@@ -86,7 +86,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             {
                 if (oCBfl.GetStrConfig("0200020", "") == Parameters[0])
                 {//Parameters[0] 验证码
-                    EmployeeList = doctorMaintainBFL.GetEmployeeList();
+                    EmployeeList = oLBfl.GetEmployeeListByEmployeeId(new Employee() { DoctorID = Parameters[1] });
                     str = Parameters[2];
                     this.txtLoginName.Text = Parameters[1];
                     //绑定科室
@@ -131,7 +131,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             //自动获取当班时间段及医生工号-开机登录处理
             if (Config.GetIsEnabledShift(Config.LoginDepID) == "0")
             {
-                ShiftNo = oCBfl.GetShiftNo().ToList().FirstOrDefault().ShiftNo;
+                ShiftNo = oCBfl.GetShiftNo().ToList().FirstOrDefault()?.ShiftNo;
                 GetDoctorInfo();
                 if (TreatmentResourceList.Count > 0)
                 {
@@ -193,17 +193,17 @@ namespace NORTATRO.PELDEZA.Client.Login
                 }
                 else
                 {
-                    this.txtLoginPwd.Text = LocalConfigHelper.SelectXMLValue("LastPwd");
+                    this.txtLoginPwd.Text = LocalConfigHelper.SelectXMLProtectedValue("LastPwd");
                 }
 
-                //自动填入工号密码
+                //自动填入当班医生的密码
                 if (Config.GetIsEnabledShift(Config.LoginDepID) == "0")
                 {
                     Employee Model = new Employee();
                     Model.DoctorID = this.txtLoginName.Text;
                     List<Employee> result = new List<Employee>();
                     result = oLBfl.GetEmployeeListByEmployeeId(Model);
-                    if (result.Count > 0)
+                    if (result.Count > 0 && TreatmentResourceList.Any(a => a.DoctorID == Model.DoctorID))
                     {
                         this.txtLoginPwd.Text = result.FirstOrDefault().Password;
                     }
@@ -274,7 +274,8 @@ namespace NORTATRO.PELDEZA.Client.Login
                     this.cbRoom.DisplayMember = "RoomName";//科室
                 }
 
-                if (LocalConfigHelper.SelectXMLValue("IsAutologin") == "true")
+                //用户输入工号时不自动登录
+                if (LocalConfigHelper.SelectXMLValue("IsAutologin") == "true" && !this.txtLoginName.Focused)
                 {
                     btnOK_Click(null, null);
                 }
@@ -316,7 +317,11 @@ namespace NORTATRO.PELDEZA.Client.Login
                             {
                                 room.DepartmentID = TreatmentResourceList.FirstOrDefault().DepartmentID;
                                 room.HisRoomNo = TreatmentResourceList.FirstOrDefault().RoomID;
-                                this.cbRoom.SelectedValue = oLBfl.GetRoomIDByHisRoomNo(room).FirstOrDefault().RoomID;
+                                Room hisRoom = oLBfl.GetRoomIDByHisRoomNo(room).FirstOrDefault();
+                                if (hisRoom != null)
+                                {
+                                    this.cbRoom.SelectedValue = hisRoom.RoomID;
+                                }
                             }
                         }
                     }
@@ -512,7 +517,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             if (this.chkRememb.Checked)
             {
                 LocalConfigHelper.UpdateXMLValue("LastDocId", Config.LoginID);//医生工号
-                LocalConfigHelper.UpdateXMLValue("LastPwd", this.txtLoginPwd.Text);//密码
+                LocalConfigHelper.UpdateXMLProtectedValue("LastPwd", this.txtLoginPwd.Text);//密码（加密）
                 LocalConfigHelper.UpdateXMLValue("LastDeptId", Config.LoginDepID);//科室Id
                 LocalConfigHelper.UpdateXMLValue("LastDeptName", Config.LoginDepName);//科室名称
                 LocalConfigHelper.UpdateXMLValue("LastRoomId", Config.LoginRoomId);//诊室编码

@@ -178,7 +178,8 @@ namespace NORTATRO.PELDEZA.Client.Login.Tests
         [Fact]
         public void 输入工号_医生列出其科室_护士为分诊管理_未知工号清空()
         {
-            Local("LastDocId", "1001", "LastPwd", "123");
+            Local("LastDocId", "1001");
+            LocalConfigHelper.UpdateXMLProtectedValue("LastPwd", "123");
             var form = Open();
             Type(form, "1001");
             Assert.Equal(new[] { "内科", "外科" }, Items(form, "cbOrg"));
@@ -260,10 +261,16 @@ namespace NORTATRO.PELDEZA.Client.Login.Tests
             Type(form, "1001", "123");
             Select(form, "0102");
             Click(form, "btnOK_Click");
+            Assert.DoesNotContain("123", LocalConfigHelper.SelectXMLValue("LastPwd"));
             seen.Clear();
             var next = Open();
             Assert.Equal(new[] { "工作站" }, seen);
             Assert.Equal(new[] { "1001", "123", "0102", "R04" }, Fields(next));
+            // 用户逐字输入工号时不自动登录
+            seen.Clear();
+            var box = Field<TextBox>(next, "txtLoginName");
+            Run(() => { next.Show(); box.Focus(); foreach (string id in new[] { "2", "20", "200", "2001" }) box.Text = id; });
+            Assert.Empty(seen);
         }
 
         [Fact]
@@ -274,6 +281,12 @@ namespace NORTATRO.PELDEZA.Client.Login.Tests
             var form = Open();
             Assert.Empty(seen);
             Assert.Equal(new[] { "1001", "123", "0101", "R01" }, Fields(form));
+            // 不当班的员工不带出密码
+            Type(form, "2001");
+            Assert.Equal("", Fields(form)[1]);
+            // 当前时间没有班次时照常打开
+            Service.Data.Elements("Shift").Remove();
+            Assert.Equal(new[] { "1001", "" }, Fields(Open()).Take(2));
         }
 
         [Fact]

@@ -19,8 +19,6 @@ namespace NORTATRO.PELDEZA.Model.PELDEZAService
         [OperationContract]
         List<Employee> GetEmployeeListByEmployeeId(Employee model);
         [OperationContract]
-        List<Employee> GetEmployeeList();
-        [OperationContract]
         Room GetByCallRoomId(Room model);
         [OperationContract]
         List<Room> GetRoomIDByHisRoomNo(Room model);
@@ -63,7 +61,6 @@ namespace NORTATRO.PELDEZA.Model.PELDEZAService
         public List<V_Employee_Department> GetDepListByEmployeeId(Param param) { return Call(() => Channel.GetDepListByEmployeeId(param)); }
         public List<Room> GetRoomListByDepartmentId(Param param) { return Call(() => Channel.GetRoomListByDepartmentId(param)); }
         public List<Employee> GetEmployeeListByEmployeeId(Employee model) { return Call(() => Channel.GetEmployeeListByEmployeeId(model)); }
-        public List<Employee> GetEmployeeList() { return Call(() => Channel.GetEmployeeList()); }
         public Room GetByCallRoomId(Room model) { return Call(() => Channel.GetByCallRoomId(model)); }
         public List<Room> GetRoomIDByHisRoomNo(Room model) { return Call(() => Channel.GetRoomIDByHisRoomNo(model)); }
         public List<Room> GetHisRoomNo(Room model) { return Call(() => Channel.GetHisRoomNo(model)); }

@@ -1,5 +1,7 @@
 using System;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using System.Xml;
 
 namespace NORTATRO.PELDEZA.Client.Common
@@ -30,6 +32,33 @@ namespace NORTATRO.PELDEZA.Client.Common
             doc.Load(filePath);
             ((XmlElement)doc.SelectSingleNode("//add[@key='" + key + "']")).SetAttribute("value", value);
             doc.Save(filePath);
+        }
+
+        /// <summary>
+        /// 读取按当前 Windows 用户加密保存的配置值，为空、未加密或无法解密时返回空
+        /// </summary>
+        public static string SelectXMLProtectedValue(string key)
+        {
+            try
+            {
+                return Encoding.UTF8.GetString(ProtectedData.Unprotect(Convert.FromBase64String(SelectXMLValue(key)), null, DataProtectionScope.CurrentUser));
+            }
+            catch (FormatException)
+            {
+                return string.Empty;
+            }
+            catch (CryptographicException)
+            {
+                return string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// 按当前 Windows 用户加密后更新配置值
+        /// </summary>
+        public static void UpdateXMLProtectedValue(string key, string value)
+        {
+            UpdateXMLValue(key, Convert.ToBase64String(ProtectedData.Protect(Encoding.UTF8.GetBytes(value), null, DataProtectionScope.CurrentUser)));
         }
     }
 }

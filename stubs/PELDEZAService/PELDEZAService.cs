@@ -68,7 +68,6 @@ namespace PELDEZAService
         public List<V_Employee_Department> GetDepListByEmployeeId(Param param) { return Rows<V_Employee_Department>(Find("Employee", "DoctorID", param.EmployeeID)); }
         public List<Room> GetRoomListByDepartmentId(Param param) { return Rows<Room>(Find("Room", "DepartmentID", param.DepartmentID)); }
         public List<Employee> GetEmployeeListByEmployeeId(Employee model) { return Rows<Employee>(Find("Employee", "DoctorID", model.DoctorID)); }
-        public List<Employee> GetEmployeeList() { return Rows<Employee>(Find("Employee")); }
         public Room GetByCallRoomId(Room model) { return Rows<Room>(Find("Room", "HisRoomNo", model.RoomID)).FirstOrDefault(); }
         public List<Room> GetRoomIDByHisRoomNo(Room model) { return Rows<Room>(Find("Room", "DepartmentID", model.DepartmentID, "HisRoomNo", model.HisRoomNo)); }
         public List<Room> GetHisRoomNo(Room model) { return Rows<Room>(Find("Room", "RoomID", model.RoomID)); }
