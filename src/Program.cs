@@ -13,6 +13,11 @@ namespace NORTATRO.PELDEZA.Client.Login
     static class Program
     {
         /// <summary>
+        /// 单实例互斥体，在程序运行期间一直持有
+        /// </summary>
+        static Mutex mutex;
+
+        /// <summary>
         /// 应用程序的主入口点。
         /// </summary>
         [STAThread]
@@ -26,7 +31,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             {
                 bool isCreatenew;
                 // Named after the process, so any copy of the same executable shares the mutex.
-                Mutex mutex = new Mutex(true, Process.GetCurrentProcess().ProcessName, out isCreatenew);
+                mutex = new Mutex(true, Process.GetCurrentProcess().ProcessName, out isCreatenew);
                 if (!isCreatenew)
                 {
                     // A second copy shows this message and exits with code 1 before any other
@@ -40,9 +45,9 @@ namespace NORTATRO.PELDEZA.Client.Login
             {
                 if (config.AppSettings.Settings["updateFalg"].Value == "1")
                 {
-                    // The updater receives the same command-line arguments, and this copy exits
-                    // with code 0 so only the updater continues.
-                    Process.Start(Application.StartupPath + "\\NORTATRO.PELDEZA.Update.exe", string.Join(" ", parameter));
+                    // The updater receives the same command-line arguments, each quoted, and this copy
+                    // exits with code 0 so only the updater continues.
+                    Process.Start(Application.StartupPath + "\\NORTATRO.PELDEZA.Update.exe", string.Join(" ", parameter.Select(a => "\"" + a + "\"")));
                     System.Environment.Exit(0);
                 }
                 else if (config.AppSettings.Settings["updateFalg"].Value == "2")

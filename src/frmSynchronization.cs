@@ -5,6 +5,7 @@ using System.Linq;
 using System.Timers;
 using System.Windows.Forms;
 using NORTATRO.PELDEZA.Client.BFL;
+using NORTATRO.PELDEZA.Client.Common;
 using NORTATRO.PELDEZA.Model;
 
 namespace NORTATRO.PELDEZA.Client.Login
@@ -32,18 +33,21 @@ namespace NORTATRO.PELDEZA.Client.Login
             // The setting is in seconds, e.g. 30 gives 30000 ms; a missing key or a non-numeric
             // value throws inside Load.
             AutoAssignJCTimer.Interval = Convert.ToInt32(config.AppSettings.Settings["synchronizationTime"].Value) * 1000;
+            // A pass starts the timer again when it ends, so passes never overlap.
+            AutoAssignJCTimer.AutoReset = false;
             AutoAssignJCTimer.Elapsed += new ElapsedEventHandler((objA, ee) =>
             {
-                // Any exception ends the current pass; entries after the failing one wait for the
-                // next tick.
+                // Any exception ends the current pass and is written to Debug.log; entries after the
+                // failing one wait for the next tick.
                 try
                 {
                     synchronizationDoctor();
                 }
-                catch (Exception)
+                catch (Exception ex)
                 {
-
+                    Log.Debug("synchronizationDoctor():" + ex);
                 }
+                AutoAssignJCTimer.Start();
             });
         }
         /// <summary>
