@@ -197,13 +197,13 @@ namespace NORTATRO.PELDEZA.Client.Login
                 }
 
                 //自动填入当班医生的密码
-                if (Config.GetIsEnabledShift(Config.LoginDepID) == "0")
+                if (Config.GetIsEnabledShift(Config.LoginDepID) == "0" && TreatmentResourceList.Any(a => a.DoctorID == this.txtLoginName.Text))
                 {
                     Employee Model = new Employee();
                     Model.DoctorID = this.txtLoginName.Text;
                     List<Employee> result = new List<Employee>();
                     result = oLBfl.GetEmployeeListByEmployeeId(Model);
-                    if (result.Count > 0 && TreatmentResourceList.Any(a => a.DoctorID == Model.DoctorID))
+                    if (result.Count > 0)
                     {
                         this.txtLoginPwd.Text = result.FirstOrDefault().Password;
                     }
