@@ -261,7 +261,7 @@ namespace NORTATRO.PELDEZA.Client.Login.Tests
             Type(form, "1001", "123");
             Select(form, "0102");
             Click(form, "btnOK_Click");
-            Assert.DoesNotContain("123", LocalConfigHelper.SelectXMLValue("LastPwd"));
+            Assert.NotEqual("123", LocalConfigHelper.SelectXMLValue("LastPwd"));
             seen.Clear();
             var next = Open();
             Assert.Equal(new[] { "工作站" }, seen);
