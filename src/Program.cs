@@ -29,10 +29,10 @@ namespace NORTATRO.PELDEZA.Client.Login
 
             if (config.AppSettings.Settings["loginMoreOpen"].Value == "1")
             {
-                bool isCreatenew;
+                bool isCreatedNew;
                 // Named after the process, so any copy of the same executable shares the mutex.
-                mutex = new Mutex(true, Process.GetCurrentProcess().ProcessName, out isCreatenew);
-                if (!isCreatenew)
+                mutex = new Mutex(true, Process.GetCurrentProcess().ProcessName, out isCreatedNew);
+                if (!isCreatedNew)
                 {
                     // A second copy shows this message and exits with code 1 before any other
                     // start-up work.
@@ -48,7 +48,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                     // The updater receives the same command-line arguments, each quoted, and this copy
                     // exits with code 0 so only the updater continues.
                     Process.Start(Application.StartupPath + "\\NORTATRO.PELDEZA.Update.exe", string.Join(" ", parameter.Select(a => "\"" + a + "\"")));
-                    System.Environment.Exit(0);
+                    Environment.Exit(0);
                 }
                 else if (config.AppSettings.Settings["updateFalg"].Value == "2")
                 {
@@ -68,25 +68,24 @@ namespace NORTATRO.PELDEZA.Client.Login
                 Application.Run(new frmSynchronization());
                 return;
             }
-            Application.Run(new Client.Login.frmLogin(parameter));
+            Application.Run(new frmLogin(parameter));
         }
         /// <summary>
         /// 更新配置文件中的升级方式
         /// </summary>
         /// <param name="filePath"></param>
         /// <param name="name"></param>
-        /// <param name="Xvalue"></param>
-        private static void UpdateConfig(string filePath, string name, string Xvalue)
+        /// <param name="value"></param>
+        private static void UpdateConfig(string filePath, string name, string value)
         {
             XmlDocument doc = new XmlDocument();
             // Stops the document from loading external DTDs or entities.
             doc.XmlResolver = null;
             doc.Load(filePath);
-            XmlNode node = doc.SelectSingleNode("//add[@key='" + name + "']");
             // The key must already exist in the file; if not, the node is null and SetAttribute
             // throws.
-            XmlElement element1 = (XmlElement)node;
-            element1.SetAttribute("value", Xvalue);
+            XmlElement element = (XmlElement)doc.SelectSingleNode("//add[@key='" + name + "']");
+            element.SetAttribute("value", value);
             doc.Save(filePath);
         }
     }
