@@ -13,13 +13,12 @@ namespace NORTATRO.PELDEZA.Client.Login
     public partial class frmSynchronization : Form
     {
         LoginBFL loginBFL = new LoginBFL();
-        LoginBFL oLBfl = new LoginBFL();
         System.Configuration.Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
         /// <summary>
         /// Fires on a thread-pool thread, not the UI thread, so the tick handler must not touch
         /// controls directly.
         /// </summary>
-        System.Timers.Timer AutoAssignJCTimer = new System.Timers.Timer();
+        System.Timers.Timer synchronizationTimer = new System.Timers.Timer();
         public frmSynchronization()
         {
             InitializeComponent();
@@ -28,14 +27,14 @@ namespace NORTATRO.PELDEZA.Client.Login
 
         private void frmSynchronization_Load(object sender, EventArgs e)
         {
-            AutoAssignJCTimer.Start();
-            AutoAssignJCTimer.Enabled = true;
+            synchronizationTimer.Start();
+            synchronizationTimer.Enabled = true;
             // The setting is in seconds, e.g. 30 gives 30000 ms; a missing key or a non-numeric
             // value throws inside Load.
-            AutoAssignJCTimer.Interval = Convert.ToInt32(config.AppSettings.Settings["synchronizationTime"].Value) * 1000;
+            synchronizationTimer.Interval = Convert.ToInt32(config.AppSettings.Settings["synchronizationTime"].Value) * 1000;
             // A pass starts the timer again when it ends, so passes never overlap.
-            AutoAssignJCTimer.AutoReset = false;
-            AutoAssignJCTimer.Elapsed += new ElapsedEventHandler((objA, ee) =>
+            synchronizationTimer.AutoReset = false;
+            synchronizationTimer.Elapsed += new ElapsedEventHandler((objA, ee) =>
             {
                 // Any exception ends the current pass and is written to Debug.log; entries after the
                 // failing one wait for the next tick.
@@ -47,7 +46,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                 {
                     Log.Debug("synchronizationDoctor():" + ex);
                 }
-                AutoAssignJCTimer.Start();
+                synchronizationTimer.Start();
             });
         }
         /// <summary>
@@ -62,16 +61,14 @@ namespace NORTATRO.PELDEZA.Client.Login
 
             List<TreatmentResource> TreatmentResourcelist = loginBFL.GetCallTreatmentResource();//当天自动登录医生科室诊室数据集合
 
-            for (int i = 0; i < TreatmentResourcelist.Count(); i++)
+            for (int i = 0; i < TreatmentResourcelist.Count; i++)
             {
                 tempModel = new Employee();
                 //医生工号
                 tempModel.DoctorID = TreatmentResourcelist[i].DoctorID;
-                employeeList = new List<Employee>();
                 // Keeps only the employee records for the scheduled department, so a doctor listed
                 // under several departments is matched to the right one.
-                employeeList = oLBfl.GetEmployeeListByEmployeeId(tempModel).Where(a => a.DepartmentID == TreatmentResourcelist[i].DepartmentID).ToList();
-                roomModel = new Room();
+                employeeList = loginBFL.GetEmployeeListByEmployeeId(tempModel).Where(a => a.DepartmentID == TreatmentResourcelist[i].DepartmentID).ToList();
                 //获取医生诊室信息
                 var param = new Param();
                 param.RoomID = TreatmentResourcelist[i].RoomID;
@@ -85,7 +82,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                 }
 
                 // The list is non-empty here, so the first record is always present.
-                loginBFL.Login(new Model.Param()
+                loginBFL.Login(new Param()
                 {
                     //返回登录实体类
                     EmployeeID = TreatmentResourcelist[i].DoctorID,
