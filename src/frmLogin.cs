@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Linq;
 using System.Windows.Forms;
 using DevComponents.DotNetBar;
@@ -38,18 +37,14 @@ namespace NORTATRO.PELDEZA.Client.Login
         private LoginBFL loginBFL = new LoginBFL();
         private ConfigsBFL oCBfl = new ConfigsBFL();
         private TreatmentResourceBFL oTBfl = new TreatmentResourceBFL();
-        private LoginBFL oLBfl = new LoginBFL();
-        private DoctorMaintainBFL doctorMaintainBFL = new DoctorMaintainBFL();
         private Timer timer = new Timer { Interval = 10000 }; 
-        List<V_Employee_Department> list = new List<V_Employee_Department>();
+        List<V_Employee_Department> departmentList = new List<V_Employee_Department>();
         List<Room> roomList = new List<Room>();
         string EmployeeType = string.Empty;
         int DepType = -1;
         string ShiftNo = null;
         List<TreatmentResource> TreatmentResourceList = new List<TreatmentResource>();
         Room room = new Room();
-        string str = string.Empty;
-        Configuration config = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.None);
         List<Employee> EmployeeList = new List<Employee>();
         private System.ComponentModel.IContainer components = null;
 
@@ -86,20 +81,18 @@ namespace NORTATRO.PELDEZA.Client.Login
             {
                 if (oCBfl.GetStrConfig("0200020", "") == Parameters[0])
                 {//Parameters[0] 验证码
-                    EmployeeList = oLBfl.GetEmployeeListByEmployeeId(new Employee() { DoctorID = Parameters[1] });
-                    str = Parameters[2];
+                    EmployeeList = loginBFL.GetEmployeeListByEmployeeId(new Employee() { DoctorID = Parameters[1] });
                     this.txtLoginName.Text = Parameters[1];
                     //绑定科室
                     BindDeptByDocId();
                     //绑定hisroomId下的诊室
                     BindRoomByHISId();
-                    this.cbOrg.SelectedValue = str;//科室
+                    this.cbOrg.SelectedValue = Parameters[2];//科室
                     Room model = new Room()
                     {
                         RoomID = Parameters[3]//诊室id
                     };
-                    this.cbRoom.SelectedValue = oLBfl.GetByCallRoomId(model).RoomID;
-                    Parameters[2] = str;
+                    this.cbRoom.SelectedValue = loginBFL.GetByCallRoomId(model).RoomID;
                     //登陆
                     var list = EmployeeList.Where(a=>a.DoctorID ==Parameters[1] && a.DepartmentID == Parameters[2]).ToList();
                     if (list == null || list.Count == 0)
@@ -131,7 +124,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             //自动获取当班时间段及医生工号-开机登录处理
             if (Config.GetIsEnabledShift(Config.LoginDepID) == "0")
             {
-                ShiftNo = oCBfl.GetShiftNo().ToList().FirstOrDefault()?.ShiftNo;
+                ShiftNo = oCBfl.GetShiftNo().FirstOrDefault()?.ShiftNo;
                 GetDoctorInfo();
                 if (TreatmentResourceList.Count > 0)
                 {
@@ -164,7 +157,7 @@ namespace NORTATRO.PELDEZA.Client.Login
             for (int i = 0; i < cbOrg.Items.Count; i++)
             {
                 cbOrg.SelectedIndex = i;
-                string depid = this.cbOrg.Text.ToString();//获取科室
+                string depid = this.cbOrg.Text;//获取科室
             }
         }
         /// <summary>
@@ -199,10 +192,9 @@ namespace NORTATRO.PELDEZA.Client.Login
                 //自动填入当班医生的密码
                 if (Config.GetIsEnabledShift(Config.LoginDepID) == "0" && TreatmentResourceList.Any(a => a.DoctorID == this.txtLoginName.Text))
                 {
-                    Employee Model = new Employee();
-                    Model.DoctorID = this.txtLoginName.Text;
-                    List<Employee> result = new List<Employee>();
-                    result = oLBfl.GetEmployeeListByEmployeeId(Model);
+                    Employee model = new Employee();
+                    model.DoctorID = this.txtLoginName.Text;
+                    List<Employee> result = loginBFL.GetEmployeeListByEmployeeId(model);
                     if (result.Count > 0)
                     {
                         this.txtLoginPwd.Text = result.FirstOrDefault().Password;
@@ -210,7 +202,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                 }
 
                 var records = this.loginBFL.GetDepListByEmployeeId(new Param() { EmployeeID = userId });
-                if (records.Count() > 0)
+                if (records.Count > 0)
                 {
                     if (records[0].EmployeeType == "02")//护士
                     {
@@ -229,10 +221,10 @@ namespace NORTATRO.PELDEZA.Client.Login
                     {
                         EmployeeType = "1";
                         Config.EmployeeType = "01";
-                        list = records.Where(a => !string.IsNullOrEmpty(a.DepartmentID)).ToList();
+                        departmentList = records.Where(a => !string.IsNullOrEmpty(a.DepartmentID)).ToList();
                         this.cbOrg.ValueMember = "DepartmentID";
                         this.cbOrg.DisplayMember = "DepartmentName";
-                        this.cbOrg.DataSource = list;//科室
+                        this.cbOrg.DataSource = departmentList;//科室
                     }
                     Config.LoginID = userId;//工号
                     Config.LoginName = records[0].DoctorName;//医生姓名
@@ -255,7 +247,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                     }
                     else
                     {
-                        if (records[0].EmployeeType != "02" && list.Where(a => a.DepartmentID == LocalConfigHelper.SelectXMLValue("BingDeptId")).ToList().Count > 0)
+                        if (records[0].EmployeeType != "02" && departmentList.Any(a => a.DepartmentID == LocalConfigHelper.SelectXMLValue("BingDeptId")))
                         {
                             this.cbOrg.SelectedValue = LocalConfigHelper.SelectXMLValue("BingDeptId");
                         }
@@ -317,7 +309,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                             {
                                 room.DepartmentID = TreatmentResourceList.FirstOrDefault().DepartmentID;
                                 room.HisRoomNo = TreatmentResourceList.FirstOrDefault().RoomID;
-                                Room hisRoom = oLBfl.GetRoomIDByHisRoomNo(room).FirstOrDefault();
+                                Room hisRoom = loginBFL.GetRoomIDByHisRoomNo(room).FirstOrDefault();
                                 if (hisRoom != null)
                                 {
                                     this.cbRoom.SelectedValue = hisRoom.RoomID;
@@ -327,13 +319,13 @@ namespace NORTATRO.PELDEZA.Client.Login
                     }
                     else
                     {
-                        if (roomList.Where(a => a.RoomID == LocalConfigHelper.SelectXMLValue("BingRoomId") && a.CallItem == 1).ToList().Count > 0)
+                        if (roomList.Any(a => a.RoomID == LocalConfigHelper.SelectXMLValue("BingRoomId") && a.CallItem == 1))
                         {
                             this.cbRoom.SelectedValue = LocalConfigHelper.SelectXMLValue("BingRoomId");
                         }
                     }
                 }
-                this.DepType = list.Where(a => a.DepartmentID == this.cbOrg.SelectedValue.ToString()).ToList()[0].DepartmentType;
+                this.DepType = departmentList.Where(a => a.DepartmentID == this.cbOrg.SelectedValue.ToString()).ToList()[0].DepartmentType;
             }
             else
             {
@@ -371,7 +363,7 @@ namespace NORTATRO.PELDEZA.Client.Login
                 
 
                 Config.ShowQueueModel = model.ModelID;//叫号显示模式 0显示全部 1显示叫的号
-                Config.IsShowOrdinary = model.IsShowOrdinary == 1 ? true : false;
+                Config.IsShowOrdinary = model.IsShowOrdinary == 1;
             }
             try
             {
@@ -390,8 +382,6 @@ namespace NORTATRO.PELDEZA.Client.Login
                 });
                 if (resultEntranceReflection.IsSuccess)
                 {
-                    Param param = new Param();
-                    param.DepartmentID = Config.LoginDepID;
                     if (!string.IsNullOrEmpty(resultEntranceReflection.Msg))
                     {
                         Msg.Show(resultEntranceReflection.Msg, 2);
@@ -414,8 +404,8 @@ namespace NORTATRO.PELDEZA.Client.Login
         /// <param name="FrmName">完全限定名（包括命名空间）</param>
         private void Reflect(string LibrariesName, string FrmName)
         {
-            Assembly ass = Assembly.LoadFrom(Application.StartupPath + "\\" + LibrariesName);
-            Type type = ass.GetType(FrmName);
+            Assembly assembly = Assembly.LoadFrom(Application.StartupPath + "\\" + LibrariesName);
+            Type type = assembly.GetType(FrmName);
             object instance = type.InvokeMember(null, BindingFlags.CreateInstance, null, null, null);
             Form win = instance as Form;
             if (win != null)
@@ -474,7 +464,7 @@ namespace NORTATRO.PELDEZA.Client.Login
 
         private void frmLogin_FormClosing(object sender, FormClosingEventArgs e)
         {
-            //老闭关闭
+            //关闭程序
             CloseHelp.Close();
         }
 
@@ -546,10 +536,10 @@ namespace NORTATRO.PELDEZA.Client.Login
             string[] weekDays = new string[] { "星期日", "星期一", "星期二", "星期三", "星期四", "星期五", "星期六" };
             try
             {
-                model.RoomID = oLBfl.GetHisRoomNo(room).FirstOrDefault().HisRoomNo;
+                model.RoomID = loginBFL.GetHisRoomNo(room).FirstOrDefault().HisRoomNo;
                 model.ShiftNo = ShiftNo;
                 model.Week = weekDays[(int)DateTime.Now.DayOfWeek];
-                model.DepartmentID = oTBfl.GetDepartmentIDByShiftNo(model).ToList().FirstOrDefault().DepartmentID;
+                model.DepartmentID = oTBfl.GetDepartmentIDByShiftNo(model).FirstOrDefault().DepartmentID;
             }
             catch
             {

@@ -1,9 +1,0 @@
-namespace NORTATRO.PELDEZA.Client.BFL
-{
-    /// <summary>
-    /// 医生维护业务
-    /// </summary>
-    public class DoctorMaintainBFL
-    {
-    }
-}
